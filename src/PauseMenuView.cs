@@ -3,7 +3,6 @@ using strange.extensions.mediation.impl;
 using dorlavan.extensions.pagecontroller.api;
 using fenlaro.virusgame.constant;
 using dorlavan.extensions.pagecontroller.api.events;
-using dorlavan.extensions.pagecontroller.api.view;
 using UnityEngine.UI;
 
 /// <summary>

@@ -12,7 +12,6 @@ using fenlaro.extensions.unirate;
 using fenlaro.extensions.chartboost;
 using fenlaro.extensions.sound;
 using fenlaro.extensions.facebook;
-using fenlaro.extensions.twitter;
 using fenlaro.extensions.social;
 using fenlaro.extensions.soomlaStore;
 

@@ -3,7 +3,6 @@ using robotlegs.bender.framework.api;
 
 using UnityEngine;
 
-using fenlaro.extensions.eventDispatcherExtension;
 
 namespace fenlaro.extensions.reminderNotification
 {

@@ -3,7 +3,6 @@ using robotlegs.bender.extensions.contextview.impl;
 using robotlegs.bender.extensions.eventDispatcher.api;
 using robotlegs.bender.extensions.commandCenter.api;
 using dorlavan.extensions.pagecontroller.api.events;
-using dorlavan.extensions.pagecontroller.api.constant;
 using fenlaro.virusgame.view;
 using fenlaro.virusgame.model;
 using fenlaro.virusgame.constant;

@@ -1,6 +1,5 @@
 using robotlegs.bender.extensions.commandCenter.api;
 using fenlaro.virusgame.model;
-using smorgasbork.tools;
 using fenlaro.virusgame.events;
 
 namespace fenlaro.virusgame.command {

@@ -1,6 +1,5 @@
 using System;
 using robotlegs.bender.extensions.eventDispatcher.impl;
-using smorgasbork.tools;
 using fenlaro.virusgame.vo;
 
 namespace fenlaro.virusgame.events {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Soomla.Store;
 using fenlaro.virusgame.events;
 using robotlegs.bender.extensions.eventDispatcher.api;
-using fenlaro.extensions.sound.api.vo;
 
 namespace fenlaro.virusgame.model {
 	public class VirusGameInventoryModel {

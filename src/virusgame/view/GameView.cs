@@ -387,8 +387,7 @@ namespace fenlaro.virusgame.view
 					numberOfAntibodies++;
 				}
 			} else if (numberOfViruses < 20) {
-				// roundNumber % 3 never equals 3, so in this phase the time is never shortened.
-				switch (roundNumber % 3) {
+				switch (roundNumber % 4) {
 				case 0:
 					numberOfViruses++;
 					break;

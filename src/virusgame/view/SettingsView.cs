@@ -5,7 +5,6 @@ using dorlavan.extensions.pagecontroller.api.events;
 using fenlaro.virusgame.constant;
 using UnityEngine;
 using fenlaro.extensions.facebook.api;
-using fenlaro.extensions.sound.api;
 using fenlaro.extensions.sound.api.view;
 
 namespace fenlaro.virusgame.view

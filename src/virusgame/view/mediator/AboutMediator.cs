@@ -1,9 +1,9 @@
 using strange.extensions.mediation.impl;
+using robotlegs.bender.extensions.eventDispatcher.api;
 using robotlegs.bender.extensions.mediatorMap.api;
 using fenlaro.virusgame.view.mediator;
 using fenlaro.virusgame.events;
 using fenlaro.extensions.facebook.api;
-using fenlaro.extensions.sound.api;
 using UnityEngine;
 
 namespace fenlaro.virusgame.view.mediator

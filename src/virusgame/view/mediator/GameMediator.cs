@@ -1,5 +1,6 @@
 using System;
 using strange.extensions.mediation.impl;
+using robotlegs.bender.extensions.eventDispatcher.api;
 using robotlegs.bender.extensions.mediatorMap.api;
 using fenlaro.virusgame.view.mediator;
 using fenlaro.virusgame.events;

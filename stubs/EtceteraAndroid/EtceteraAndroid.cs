@@ -1,0 +1,31 @@
+// Stands in for the Etcetera Android plug-in's local notifications (EtceteraAndroid).
+// A plain stand-in written from the game's calls: notifications are logged and listed, never shown.
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using UnityEngine;
+
+public static class EtceteraAndroid
+{
+	/// <summary>PlayerPrefs key holding the next id, so ids stay new across restarts.</summary>
+	public const string NextIdKey = "EtceteraAndroid.nextNotificationId";
+
+	static readonly Dictionary<int, string> scheduled = new Dictionary<int, string>();
+
+	/// <summary>Notifications scheduled in this run and not cancelled: id -> message.</summary>
+	public static readonly ReadOnlyDictionary<int, string> ScheduledNotifications = new ReadOnlyDictionary<int, string>(scheduled);
+
+	public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
+	{
+		int id = PlayerPrefs.GetInt(NextIdKey, 1);
+		PlayerPrefs.SetInt(NextIdKey, id + 1);
+		scheduled[id] = subtitle;
+		Debug.Log("EtceteraAndroid: notification " + id + " in " + secondsFromNow + "s: " + title + " - " + subtitle);
+		return id;
+	}
+
+	public static void cancelNotification(int id)
+	{
+		bool known = scheduled.Remove(id);
+		Debug.Log("EtceteraAndroid: cancelled notification " + id + (known ? "" : " (not scheduled in this run)"));
+	}
+}

@@ -1,0 +1,53 @@
+// Stands in for MiniJSON (MiniJSON.Json), the small JSON helper shipped with the Facebook SDK.
+// A plain stand-in written from the game's calls, built on System.Text.Json.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace MiniJSON
+{
+	public static class Json
+	{
+		/// <summary>Dictionary&lt;string, object&gt;, List&lt;object&gt;, long, double, string, bool or null; null for bad input.</summary>
+		public static object Deserialize(string json)
+		{
+			if (string.IsNullOrEmpty(json)) return null;
+			try
+			{
+				using (JsonDocument doc = JsonDocument.Parse(json))
+				{
+					return Convert(doc.RootElement);
+				}
+			}
+			catch (JsonException)
+			{
+				return null;
+			}
+		}
+
+		public static string Serialize(object value) { return JsonSerializer.Serialize(value); }
+
+		static object Convert(JsonElement e)
+		{
+			switch (e.ValueKind)
+			{
+				case JsonValueKind.Object:
+					var dict = new Dictionary<string, object>();
+					foreach (JsonProperty p in e.EnumerateObject()) dict[p.Name] = Convert(p.Value);
+					return dict;
+				case JsonValueKind.Array:
+					var list = new List<object>();
+					foreach (JsonElement item in e.EnumerateArray()) list.Add(Convert(item));
+					return list;
+				case JsonValueKind.String: return e.GetString();
+				case JsonValueKind.Number:
+					long l;
+					if (e.TryGetInt64(out l)) return l;
+					return e.GetDouble();
+				case JsonValueKind.True: return true;
+				case JsonValueKind.False: return false;
+				default: return null;
+			}
+		}
+	}
+}
