@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace ChartboostSDK
 {
-	public enum CBImpressionError { Internal, InternetUnavailable, NetworkFailure, NoAdFound, SessionNotStarted, ImpressionAlreadyVisible, UserCancellation, InvalidLocation }
+	public enum CBImpressionError { Internal, NoAdFound, ImpressionAlreadyVisible }
 
 	/// <summary>A named ad placement; equal when the names are equal.</summary>
 	public sealed class CBLocation
@@ -27,10 +27,6 @@ namespace ChartboostSDK
 		}
 
 		public override int GetHashCode() { return name.GetHashCode(); }
-
-		public static bool operator ==(CBLocation a, CBLocation b) { return ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b); }
-
-		public static bool operator !=(CBLocation a, CBLocation b) { return !(a == b); }
 	}
 
 	/// <summary>The SDK's component; the live one delivers caches and closes shown ads.</summary>
@@ -51,8 +47,6 @@ namespace ChartboostSDK
 		static readonly List<CBLocation> cached = new List<CBLocation>();
 		static CBLocation showing;
 		static float showLeft;
-
-		public static bool hasInterstitial(CBLocation location) { return cached.Contains(location); }
 
 		public static void cacheInterstitial(CBLocation location)
 		{

@@ -16,7 +16,7 @@ namespace DG.Tweening
 
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InExpo, OutExpo }
+	public enum Ease { OutQuad, InExpo }
 
 	/// <summary>Base of every tween. Loops restart from the start values captured on the first start.</summary>
 	public abstract class Tween
@@ -31,10 +31,6 @@ namespace DG.Tweening
 		internal bool started, killed, playing = true;
 		float elapsed;
 		int completedLoops;
-
-		public bool IsActive() { return !killed; }
-
-		public void Kill() { killed = true; }
 
 		internal void EnsureStarted()
 		{
@@ -130,8 +126,6 @@ namespace DG.Tweening
 			return this;
 		}
 
-		public Sequence AppendInterval(float interval) { duration += Math.Max(0f, interval); return this; }
-
 		void Add(float at, Tween t, TweenCallback callback)
 		{
 			// A nested tween stops running on its own.
@@ -192,11 +186,6 @@ namespace DG.Tweening
 
 		public static Sequence Sequence() { return Add(new Sequence()); }
 
-		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-		{
-			return Add(new ValueTweener<float>(getter, setter, endValue, duration, LerpFloat));
-		}
-
 		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
 		{
 			return Add(new ValueTweener<Vector3>(getter, setter, endValue, duration, LerpVector3));
@@ -205,16 +194,6 @@ namespace DG.Tweening
 		public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
 		{
 			return Add(new ValueTweener<float>(() => startValue, setter, endValue, duration, LerpFloat));
-		}
-
-		public static int TotalActiveTweens()
-		{
-			int n = 0;
-			foreach (Tween t in tweens)
-			{
-				if (!t.killed && t.owner == null) n++;
-			}
-			return n;
 		}
 
 		static float LerpFloat(float a, float b, float t) { return a + (b - a) * t; }
@@ -299,8 +278,6 @@ namespace DG.Tweening
 		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : (loops < 0 ? -1 : loops); return t; }
 
 		public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-
-		public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
 	}
 
 	static class EaseCurve
@@ -312,15 +289,7 @@ namespace DG.Tweening
 			float u = 1f - t;
 			switch (ease)
 			{
-				case Ease.Linear: return t;
-				case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
-				case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-				case Ease.InQuad: return t * t;
-				case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * u * u;
-				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: return 1f - u * u * u;
 				case Ease.InExpo: return (float)Math.Pow(2, 10 * (t - 1));
-				case Ease.OutExpo: return 1f - (float)Math.Pow(2, -10 * t);
 				default: return 1f - u * u;
 			}
 		}

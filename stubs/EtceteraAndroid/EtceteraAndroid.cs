@@ -1,7 +1,6 @@
 // Stands in for the Etcetera Android plug-in's local notifications (EtceteraAndroid).
 // A plain stand-in written from the game's calls: notifications are logged and listed, never shown.
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using UnityEngine;
 
 public static class EtceteraAndroid
@@ -10,9 +9,6 @@ public static class EtceteraAndroid
 	public const string NextIdKey = "EtceteraAndroid.nextNotificationId";
 
 	static readonly Dictionary<int, string> scheduled = new Dictionary<int, string>();
-
-	/// <summary>Notifications scheduled in this run and not cancelled: id -> message.</summary>
-	public static readonly ReadOnlyDictionary<int, string> ScheduledNotifications = new ReadOnlyDictionary<int, string>(scheduled);
 
 	public static int scheduleNotification(long secondsFromNow, string title, string subtitle, string tickerText, string extraData, int requestCode)
 	{

@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 }
 
 public class FBResult
@@ -31,7 +31,7 @@ public class FBResult
 /// <summary>One story posted with FB.Feed.</summary>
 public class FBFeedPost
 {
-	public string FromId, ToId, Link, LinkName, LinkCaption, LinkDescription, Picture;
+	public string LinkName;
 }
 
 public static class FB
@@ -51,7 +51,6 @@ public static class FB
 	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get; private set; }
 	public static string AppId { get; private set; } = "1000000001";
-	public static string UserId { get { return IsLoggedIn ? playerId : string.Empty; } }
 
 	public static void Init(Action onInitComplete)
 	{
@@ -137,7 +136,7 @@ public static class FB
 		}
 		else
 		{
-			Posts.Add(new FBFeedPost { FromId = playerId, ToId = toId, Link = link, LinkName = linkName, LinkCaption = linkCaption, LinkDescription = linkDescription, Picture = picture });
+			Posts.Add(new FBFeedPost { LinkName = linkName });
 			string postId = playerId + "_" + Posts.Count;
 			Debug.Log("FB: posted to feed (" + postId + "): " + linkName + " " + link);
 			result = new FBResult(Json(new Dictionary<string, object> { { "id", postId } }));

@@ -25,8 +25,6 @@ namespace MiniJSON
 			}
 		}
 
-		public static string Serialize(object value) { return JsonSerializer.Serialize(value); }
-
 		static object Convert(JsonElement e)
 		{
 			switch (e.ValueKind)

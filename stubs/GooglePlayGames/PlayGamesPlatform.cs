@@ -81,7 +81,6 @@ namespace GooglePlayGames
 
 			public bool authenticated { get { return signedIn; } }
 			public string userName { get { return signedIn ? "Player" : string.Empty; } }
-			public string id { get { return signedIn ? "g0001" : string.Empty; } }
 
 			public void Authenticate(Action<bool> callback) { platform.Authenticate(callback, false); }
 		}

@@ -9,9 +9,6 @@ namespace Soomla
 	/// <summary>Receiver of the core SDK's events; nothing to receive here.</summary>
 	public class CoreEvents : MonoBehaviour
 	{
-		public static CoreEvents Instance { get; private set; }
-
-		void Awake() { Instance = this; }
 	}
 }
 
@@ -30,31 +27,22 @@ namespace Soomla.Store
 
 	public class PurchaseWithVirtualItem : PurchaseType
 	{
-		public string TargetItemId;
-		public int Amount;
-
-		public PurchaseWithVirtualItem(string targetItemId, int amount) { TargetItemId = targetItemId; Amount = amount; }
+		public PurchaseWithVirtualItem(string targetItemId, int amount) { }
 	}
 
 	public class PurchaseWithMarket : PurchaseType
 	{
-		public string ProductId;
-		public double Price;
-
-		public PurchaseWithMarket(string productId, double price) { ProductId = productId; Price = price; }
+		public PurchaseWithMarket(string productId, double price) { }
 	}
 
 	public class VirtualGood
 	{
-		public string Name, Description, ItemId;
-		public PurchaseType PurchaseType;
+		public string Name, ItemId;
 
 		protected VirtualGood(string name, string description, string itemId, PurchaseType purchaseType)
 		{
 			Name = name;
-			Description = description;
 			ItemId = itemId;
-			PurchaseType = purchaseType;
 		}
 	}
 
@@ -68,25 +56,17 @@ namespace Soomla.Store
 		public LifetimeVG(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) { }
 	}
 
-	/// <summary>A pack that grants GoodAmount units of the good GoodItemId.</summary>
+	/// <summary>A pack that grants amount units of the good goodItemId.</summary>
 	public class SingleUsePackVG : VirtualGood
 	{
-		public string GoodItemId;
-		public int GoodAmount;
-
 		public SingleUsePackVG(string goodItemId, int amount, string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType)
 		{
-			GoodItemId = goodItemId;
-			GoodAmount = amount;
 		}
 	}
 
 	public class VirtualCategory
 	{
-		public string Name;
-		public List<string> GoodItemIds;
-
-		public VirtualCategory(string name, List<string> goodItemIds) { Name = name; GoodItemIds = goodItemIds ?? new List<string>(); }
+		public VirtualCategory(string name, List<string> goodItemIds) { }
 	}
 
 	public class VirtualCurrency { }
@@ -112,13 +92,10 @@ namespace Soomla.Store
 	{
 		static readonly Dictionary<string, VirtualGood> goods = new Dictionary<string, VirtualGood>();
 
-		public static bool Initialized { get; private set; }
-
 		public static void Initialize(IStoreAssets assets)
 		{
 			goods.Clear();
 			foreach (VirtualGood good in assets.GetGoods()) goods[good.ItemId] = good;
-			Initialized = true;
 			Debug.Log("Store initialized with " + goods.Count + " goods");
 		}
 

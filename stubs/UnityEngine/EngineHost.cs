@@ -5,7 +5,7 @@
 //                                            pending destroys, coroutines, input; Time to 0 with timeScale 1; Screen 720x1280;
 //                                            internet reachable; PlayerPrefs reloaded lazily from FTV_PLAYERPREFS as set now.
 //   Frame(float seconds = 1/60)              one frame: time advances, queued input becomes current, OnMouseDown for a click,
-//                                            physics step, Start pass, Update pass, LateUpdate pass, coroutines,
+//                                            physics step, Start pass, Update pass, coroutines,
 //                                            end-of-frame destroys; then the input is cleared.
 //   Run(float seconds, float step = 1/60)    frames until that much unscaled time has run.
 //   CreatePrefab(string name)                an asset GameObject (not in the scene: no messages, no Update, not found).
@@ -148,10 +148,9 @@ namespace UnityEngine {
 			foreach (MonoBehaviour mb in RunningBehaviours())
 				if (!mb.started && mb.awoken && Active(mb)) {
 					mb.started = true;
-					if (Send(mb, "Start") is IEnumerator e) mb.StartCoroutine(e);
+					Send(mb, "Start");
 				}
-			foreach (string msg in new[] { "Update", "LateUpdate" })
-				foreach (MonoBehaviour mb in RunningBehaviours()) if (mb.started && Active(mb)) Send(mb, msg);
+			foreach (MonoBehaviour mb in RunningBehaviours()) if (mb.started && Active(mb)) Send(mb, "Update");
 			RunCoroutines();
 			EndOfFrame();
 			Input.EndFrame();
@@ -199,11 +198,9 @@ namespace UnityEngine {
 			object y = c.routine.Current;
 			c.yieldFrame = Time.frameCount;
 			if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-			if (y is IEnumerator inner) y = StartCoroutine(c.owner, inner);
 			c.waitFor = y;
 		}
 		static bool Ready(Coroutine c) {
-			if (c.waitFor is Coroutine child) return child.done;
 			if (Time.frameCount <= c.yieldFrame) return false;
 			return !(c.waitFor is WaitForSeconds) || Time.time >= c.resumeAt;
 		}
@@ -288,7 +285,7 @@ namespace UnityEngine {
 		static GameObject CloneTree(Transform src, Transform parent, Dictionary<Object, Object> map, List<(Component, Component)> pairs) {
 			GameObject s = src.gameObject, g = new GameObject(s.name);
 			g.SetActiveRaw(s.activeSelf);
-			g.layer = s.layer; g.tag = s.tag; g.hideFlags = s.hideFlags;
+			g.hideFlags = s.hideFlags;
 			if (src is RectTransform) g.ReplaceTransform(new RectTransform());
 			map[s] = g;
 			map[src] = g.transform;

@@ -10,8 +10,6 @@ namespace UnityEngine {
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -26,50 +24,29 @@ namespace UnityEngine {
 	public static class Debug {
 		static string Text(object m) => m == null ? "Null" : m.ToString();
 		public static void Log(object message) => Console.WriteLine(Text(message));
-		public static void Log(object message, Object context) => Log(message);
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
-		public static void LogWarning(object message, Object context) => LogWarning(message);
 		public static void LogError(object message) => Console.WriteLine("Error: " + Text(message));
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogException(Exception e) => LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static bool isDebugBuild => true;
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
-		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static string persistentDataPath => Path.GetDirectoryName(PlayerPrefs.FilePath);
-		public static int targetFrameRate { get; set; } = -1;
 		public static void OpenURL(string url) => Debug.Log("Open URL: " + url);
-		public static void Quit() => Debug.Log("Application.Quit");
 	}
 
 	public static class Screen {
 		public static int width { get; internal set; } = 720;
 		public static int height { get; internal set; } = 1280;
-		public static float dpi => 320;
-		public static int sleepTimeout { get; set; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
 
 	public static class PlayerPrefs {
 		sealed class Store {
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 		static Store store;
 		static string path;
-		internal static string FilePath => path ?? PathFromEnv();
 		static string PathFromEnv() {
 			string p = Environment.GetEnvironmentVariable("FTV_PLAYERPREFS");
 			if (string.IsNullOrEmpty(p)) p = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".fightthevirus", "PlayerPrefs.json");
@@ -85,16 +62,12 @@ namespace UnityEngine {
 			}
 		}
 		internal static void Forget() { store = null; path = null; }
-		static void Remove(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
-		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
+		static void Remove(string key) { S.ints.Remove(key); S.strings.Remove(key); }
+		public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.strings.ContainsKey(key);
 		public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out int v) ? v : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => S.floats.TryGetValue(key, out float v) ? v : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out string v) ? v : defaultValue;
 		public static void SetInt(string key, int value) { Remove(key); S.ints[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Remove(key); S.floats[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); S.strings[key] = value ?? ""; Save(); }
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { store = new Store(); path ??= PathFromEnv(); Save(); }
 		public static void Save() {
 			Store s = S;
 			try {
@@ -111,13 +84,12 @@ namespace UnityEngine {
 		internal static void Register(string path, Object asset) => assets[path] = asset;
 		internal static void Clear() { assets.Clear(); placeholders.Clear(); }
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-		public static Object Load(string path) => Load(path, typeof(Object));
 		public static Object Load(string path, Type type) {
 			if (assets.TryGetValue(path, out Object a) && a != null) {
 				if (type.IsInstanceOfType(a)) return a;
 				if (a is GameObject g && typeof(Component).IsAssignableFrom(type)) return g.GetComponent(type);
 			}
-			if (type != typeof(Sprite) && type != typeof(AudioClip) && type != typeof(Material) && type != typeof(Texture2D)) return null;
+			if (type != typeof(Sprite) && type != typeof(AudioClip) && type != typeof(Material)) return null;
 			if (!placeholders.TryGetValue((path, type), out Object p)) {
 				p = (Object)Activator.CreateInstance(type);
 				p.name = path;
@@ -125,24 +97,15 @@ namespace UnityEngine {
 			}
 			return p;
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 	public struct Touch {
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 	public enum KeyCode {
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, D = 100, P = 112, S = 115, W = 119,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27
 	}
 
 	public static class Input {
@@ -151,19 +114,11 @@ namespace UnityEngine {
 		static bool clicked;
 		static HashSet<KeyCode> queuedKeys = new HashSet<KeyCode>(), frameKeys = new HashSet<KeyCode>();
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool simulateMouseWithTouches { get; set; } = true;
 		public static int touchCount => frameTouches.Count;
 		public static Touch[] touches => frameTouches.ToArray();
-		public static Touch GetTouch(int i) => frameTouches[i];
 		public static bool GetMouseButtonDown(int b) => b == 0 && clicked;
-		public static bool GetMouseButton(int b) => b == 0 && clicked;
-		public static bool GetMouseButtonUp(int b) => false;
 		public static bool GetKeyDown(KeyCode k) => frameKeys.Contains(k);
-		public static bool GetKey(KeyCode k) => frameKeys.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => false;
-		public static bool anyKeyDown => frameKeys.Count > 0 || clicked;
-		internal static void QueueTouch(Vector2 p, TouchPhase phase) => queuedTouches.Add(new Touch { position = p, phase = phase, fingerId = queuedTouches.Count, tapCount = 1 });
+		internal static void QueueTouch(Vector2 p, TouchPhase phase) => queuedTouches.Add(new Touch { position = p, phase = phase });
 		internal static void QueueClick(Vector2 p) => queuedClick = p;
 		internal static void QueueKey(KeyCode k) => queuedKeys.Add(k);
 		internal static void BeginFrame() {

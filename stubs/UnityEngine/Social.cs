@@ -7,8 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 		/// <summary>Interactive sign-in.</summary>
 		void Authenticate(Action<bool> callback);
 	}
@@ -46,8 +44,6 @@ namespace UnityEngine
 		{
 			public ILocalUser localUser { get { return this; } }
 			public bool authenticated { get { return false; } }
-			public string userName { get { return string.Empty; } }
-			public string id { get { return string.Empty; } }
 
 			public void Authenticate(Action<bool> callback) { Debug.Log("Social: no platform to sign in to"); if (callback != null) callback(false); }
 

@@ -87,14 +87,6 @@ namespace dorlavan.extensions.pagecontroller {
 			get { return _history.Count > 0 ? _history[_history.Count - 1] : null; }
 		}
 
-		public GameObject currentPageObject {
-			get { return _current; }
-		}
-
-		public IList<Enum> history {
-			get { return _history.AsReadOnly (); }
-		}
-
 		internal void OnPageEvent (IEvent evt) {
 			PageEvent pageEvent = (PageEvent)evt;
 			switch ((PageEvent.Type)evt.type) {

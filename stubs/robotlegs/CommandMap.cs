@@ -31,7 +31,6 @@ namespace robotlegs.bender.extensions.commandCenter.impl {
 namespace robotlegs.bender.extensions.eventCommandMap.api {
 	public interface IEventCommandMapper {
 		IEventCommandMapper ToCommand<T> () where T : ICommand;
-		IEventCommandMapper ToCommand (Type commandType);
 	}
 
 	public interface IEventCommandMap {

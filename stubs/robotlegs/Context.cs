@@ -20,7 +20,6 @@ namespace robotlegs.bender.framework.impl {
 		private readonly Injector _injector = new Injector ();
 		private readonly HashSet<Type> _installed = new HashSet<Type> ();
 		private readonly List<object> _configs = new List<object> ();
-		private readonly HashSet<object> _detained = new HashSet<object> (ReferenceEqualityComparer.Instance);
 		private bool _initialized;
 		private Transform _root;
 
@@ -38,10 +37,6 @@ namespace robotlegs.bender.framework.impl {
 			get { return _injector; }
 		}
 
-		public bool initialized {
-			get { return _initialized; }
-		}
-
 		public IContext Install<T> () where T : IExtension, new() {
 			if (_installed.Contains (typeof(T)))
 				return this;
@@ -53,6 +48,7 @@ namespace robotlegs.bender.framework.impl {
 			if (!_installed.Add (extensionInstance.GetType ()))
 				return this;
 			_injector.InjectInto (extensionInstance);
+			Debug.Log ("Context: installing " + extensionInstance.GetType ().Name);
 			((IExtension)extensionInstance).Extend (this);
 			return this;
 		}
@@ -89,17 +85,11 @@ namespace robotlegs.bender.framework.impl {
 		}
 
 		public IContext Detain (object instance) {
-			_detained.Add (instance);
 			return this;
 		}
 
 		public IContext Release (object instance) {
-			_detained.Remove (instance);
 			return this;
-		}
-
-		public bool IsDetained (object instance) {
-			return _detained.Contains (instance);
 		}
 
 		private IContext AddConfig (object config) {

@@ -15,7 +15,6 @@ namespace robotlegs.bender.extensions.eventDispatcher.api {
 		void RemoveEventListener (Enum type, Action listener);
 		void RemoveEventListener (Enum type, Action<IEvent> listener);
 		void RemoveEventListener<T> (Enum type, Action<T> listener) where T : IEvent;
-		bool HasEventListener (Enum type);
 		void Dispatch (IEvent evt);
 	}
 }
@@ -67,11 +66,6 @@ namespace robotlegs.bender.extensions.eventDispatcher.impl {
 
 		public void RemoveEventListener<T> (Enum type, Action<T> listener) where T : IEvent {
 			Remove (type, listener);
-		}
-
-		public bool HasEventListener (Enum type) {
-			List<Listener> list;
-			return type != null && _listeners.TryGetValue (type, out list) && list.Count > 0;
 		}
 
 		public void Dispatch (IEvent evt) {

@@ -30,14 +30,8 @@ namespace robotlegs.bender.framework.api {
 
 	public interface IInjector {
 		InjectionMapping Map<T> ();
-		InjectionMapping Map (Type type);
-		void Unmap<T> ();
-		void Unmap (Type type);
 		bool HasMapping<T> ();
-		bool HasMapping (Type type);
 		T GetInstance<T> ();
-		object GetInstance (Type type);
-		void InjectInto (object target);
 		T InstantiateUnmapped<T> ();
 		object InstantiateUnmapped (Type type);
 	}
@@ -84,10 +78,6 @@ namespace robotlegs.bender.framework.api {
 		public InjectionMapping ToValue (object value) {
 			_provider = () => value;
 			return this;
-		}
-
-		public InjectionMapping ToType<C> () {
-			return ToType (typeof(C));
 		}
 
 		public InjectionMapping ToType (Type implementation) {

@@ -21,14 +21,6 @@ namespace robotlegs.bender.framework.impl {
 			return mapping;
 		}
 
-		public void Unmap<T> () {
-			Unmap (typeof(T));
-		}
-
-		public void Unmap (Type type) {
-			_mappings.Remove (type);
-		}
-
 		public bool HasMapping<T> () {
 			return HasMapping (typeof(T));
 		}
