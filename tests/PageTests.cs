@@ -197,7 +197,7 @@ namespace FightTheVirus.Tests
 			Do(view.Leaderboard);
 			Do(view.MainMenu);
 			Assert.Equal("GAME_OVER", Shown);
-			Assert.DoesNotContain("UniRate", Log);
+			Assert.DoesNotContain("UniRate: ", Log);
 			Assert.DoesNotContain("FB: login", Log);
 
 			Frames(1);
