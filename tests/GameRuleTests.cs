@@ -138,10 +138,19 @@ namespace FightTheVirus.Tests
 			Restore(4, 60, 3);
 			Assert.Single(All<VirusX>());
 			Assert.Equal("x0", Text("CountVIRUS_X"));
+
+			StoreInventory.GiveItem("warrior", 1);
+			Restore(1, 1, 1);
+			Find<FirstAidMenuView>().UseWarrior();
+			Frames(1);
+			Touch(Items.First(c => c is Virus));
+			Touch(Find<WarriorAntibody>());
+			Frames(3.5f);
+			Assert.Single(All<Virus>());
 		}
 
 		[Fact]
-		public void TheLevelIsSavedSaveMeNeedsALifeAtMostThreeTimesAndEndingClearsItAndKeepsAHigherHighscore()
+		public void TheLevelIsSavedSaveMeNeedsALifeAtMostThreeTimesAndRetryingOrEndingClearsItAndKeepsAHigherHighscore()
 		{
 			PlayerPrefs.SetInt("highscore", 1000);
 			Play();
@@ -170,6 +179,14 @@ namespace FightTheVirus.Tests
 			Frames(1);
 			Assert.Null(Find<SaveMeMenuView>());
 			Assert.NotEmpty(All<Virus>());
+
+			StoreInventory.GiveItem("life", 1);
+			Find<GameView>().Fail();
+			Frames(1.5f);
+			Find<SaveMeMenuView>().SaveMe();
+			Bus.Dispatch(new PageEvent(PageEvent.Type.CHANGE_PAGE, Pages.GAME));
+			Frames(1);
+			Assert.Null(Find<SaveMeMenuView>());
 		}
 
 		[Fact]

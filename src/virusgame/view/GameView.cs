@@ -331,6 +331,7 @@ namespace fenlaro.virusgame.view
 				if (item is WarriorAntibody) {
 					if (!isGameOver)
 						StartCoroutine (ExplodeAll ());
+					hasWon = false;
 					break;
 				}
 
@@ -780,6 +781,7 @@ namespace fenlaro.virusgame.view
 		{
 			Debug.Log ("Retry");
 			saveMeCount++;
+			dispatcher.Dispatch (new LevelSaveEvent (LevelSaveEvent.Type.SAVE, null));
 			dispatcher.Dispatch (new VirusGameInventoryEvent (VirusGameInventoryEvent.Type.USE, VirusGameInventoryEvent.ItemType.LIFE, 1));
 			isGameOver = false;
 			saveMeMenuView.gameObject.SetActive (false);
