@@ -126,11 +126,14 @@ namespace FightTheVirus.Tests
 		}
 
 		[Fact]
-		public void FacebookPostsAScoreOnlyAboveAStoredOneItCanRead()
+		public void FacebookPostsAScoreOnlyAboveAStoredOneItCanReadAndReportsEachSubmissionOnce()
 		{
 			StartGame();
+			int successes = 0;
+			Bus.AddEventListener(FacebookScoreEvent.Type.ON_SUBMIT_SCORE_SUCCESS, () => successes++);
 			Bus.Dispatch(new FacebookEvent(FacebookEvent.Type.LOGIN));
 			Assert.Equal(1, Count(Posted));
+			Assert.Equal(1, successes);
 			Bus.Dispatch(new FacebookScoreEvent(FacebookScoreEvent.Type.SUBMIT_SCORE, 0));
 			Assert.Equal(1, Count(Posted));
 			Bus.Dispatch(new FacebookScoreEvent(FacebookScoreEvent.Type.SUBMIT_SCORE, 120));
@@ -140,6 +143,7 @@ namespace FightTheVirus.Tests
 			Bus.Dispatch(new FacebookScoreEvent(FacebookScoreEvent.Type.SUBMIT_SCORE, 150));
 
 			Assert.Equal(2, Count(Posted));
+			Assert.Equal(4, successes);
 			Assert.Contains("\"score\":3000000000", FacebookScores());
 		}
 

@@ -16,7 +16,7 @@ namespace fenlaro.extensions.chartboost.impl
 		[Inject]
 		public IEventDispatcher dispatcher { get; set; }
 		/// <summary>
-		/// Entries are added in DidCacheInterstitial and removed only in DidFailToLoadInterstitial.
+		/// Entries are added in DidCacheInterstitial and removed when shown or in DidFailToLoadInterstitial.
 		/// </summary>
 		List<CBLocation> cached = new List<CBLocation>();
 		
@@ -49,6 +49,7 @@ namespace fenlaro.extensions.chartboost.impl
 			if (cached.Contains(location))
 			{
 				Debug.Log("About to show cached interstitial at: " + location.ToString());
+				cached.Remove(location);
 				Chartboost.showInterstitial(location);
 			}
 			else

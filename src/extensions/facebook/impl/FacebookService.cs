@@ -76,20 +76,13 @@ namespace fenlaro.extensions.facebook.impl
 				}
 
 				/// <summary>
-				/// Held between SubmitScore and the asynchronous me/scores reply, so a second
-				/// SubmitScore before that reply overwrites it.
-				/// </summary>
-				int scoreToSubmit;
-
-				/// <summary>
 				/// Does not post directly. It first reads the stored score so that only a higher
 				/// one is sent.
 				/// </summary>
 				public void SubmitScore (int score)
 				{
 						Debug.Log ("Submit score: " + score);
-						scoreToSubmit = score;
-						CheckScores ();
+						CheckScores (score);
 				}
 
 				public void GetScores ()
@@ -120,13 +113,17 @@ namespace fenlaro.extensions.facebook.impl
     
 				}
 
-				void CheckScores ()
+				/// <summary>
+				/// The score travels with its own check, so a second SubmitScore before the
+				/// asynchronous me/scores reply does not overwrite it.
+				/// </summary>
+				void CheckScores (int scoreToSubmit)
 				{
 						Debug.Log ("CheckScore");
-						FB.API ("me/scores", Facebook.HttpMethod.GET, OnCheckScore);
+						FB.API ("me/scores", Facebook.HttpMethod.GET, result => OnCheckScore (result, scoreToSubmit));
 				}
 
-				void OnCheckScore (FBResult result)
+				void OnCheckScore (FBResult result, int scoreToSubmit)
 				{
 						Debug.Log ("OnCheckScore: ");
 
@@ -178,9 +175,10 @@ namespace fenlaro.extensions.facebook.impl
 										var parameters = new Dictionary<string, string> ();
 										parameters.Add ("score", scoreToSubmit.ToString ());
 										FB.API ("/me/scores", Facebook.HttpMethod.POST, OnSubmitScore, parameters);
+								} else {
+										// A posted score is reported by OnSubmitScore, once the post is answered.
+										dispatcher.Dispatch (new FacebookScoreEvent (FacebookScoreEvent.Type.ON_SUBMIT_SCORE_SUCCESS));
 								}
-
-								dispatcher.Dispatch (new FacebookScoreEvent (FacebookScoreEvent.Type.ON_SUBMIT_SCORE_SUCCESS));
 
 						} else {
 								dispatcher.Dispatch(new FacebookScoreEvent(FacebookScoreEvent.Type.ON_SUBMIT_SCORE_FAIL));

@@ -68,6 +68,7 @@ namespace fenlaro.extensions.social.api
 						// the outcome.
 						if (!_loggedIn) {
 								_image.sprite = loggingInGraphic;
+								_loggingIn = true;
 						}
 						// Goes out on the view's own dispatcher, and the mediator forwards it to
 						// the shared one.
