@@ -106,6 +106,7 @@ namespace fenlaro.virusgame.view
 		private bool beatHighscore = false;
 
 		private bool bonusRound = false;
+		private bool spawningMicroViruses = false;
 
 		private GameObject tapToKillGO;
 
@@ -235,10 +236,9 @@ namespace fenlaro.virusgame.view
                     bonusSplat++;
 					(cell as MicroVirus).OnFloatDeath -= this.OnMicroViusFloat;
 					StartCoroutine (SplatCell (0, cell));
-					// items still holds the tapped cell here, because SplatCell removes it only
-					// after its first yield. So this check only fires when the list was already
-					// empty.
-					if (items.Count == 0) {
+					// With no delay SplatCell has already removed the tapped cell, so this fires
+					// on the last micro virus, once they have all spawned.
+					if (items.Count == 0 && !spawningMicroViruses) {
 						StartCoroutine (GameOver (0));
 					}
 				}
@@ -507,6 +507,7 @@ namespace fenlaro.virusgame.view
         IEnumerator SpawnMicroViruses (Cell mother)
 		{
             Instantiate (tapToKillPrefab, Vector3.zero, Quaternion.identity);
+			spawningMicroViruses = true;
 
             float size = CELL_SIZE;
 
@@ -535,6 +536,7 @@ namespace fenlaro.virusgame.view
 				rigidbody.AddForce (random);
 				rigidbody.drag = 0;
 			}
+			spawningMicroViruses = false;
 		}
 
 		void OnMicroViusFloat (MicroVirus cell)

@@ -24,7 +24,7 @@ namespace fenlaro.virusgame.view
 		{
 			// Each cell adds a 1s move and a 0.5s hold to the looping demo, then a score hint; the
 			// loop ends with a 2.5s pause in place.
-			Sequence sequence = DOTween.Sequence();
+			sequence = DOTween.Sequence();
 			
 			for(int i=0; i<cells.Length; i++)
 			{
@@ -50,6 +50,17 @@ namespace fenlaro.virusgame.view
 			sequence.Play();
 		}
 		
+		/// <summary>
+		/// The looping demo, killed with the view.
+		/// </summary>
+		private Sequence sequence;
+
+		protected override void OnDestroy()
+		{
+			sequence.Kill();
+			base.OnDestroy();
+		}
+
 		private int scoreIndex = 0;
 		/// <summary>
 		/// Shows the next cell's hint and advances; scores and scoreOffset must be at least as long
