@@ -234,7 +234,7 @@ namespace fenlaro.virusgame.view
 			if (cell is MicroVirus) {
 				if (downTouch) {
                     bonusSplat++;
-					(cell as MicroVirus).OnFloatDeath -= this.OnMicroViusFloat;
+					(cell as MicroVirus).OnFloatDeath -= this.OnMicroVirusFloat;
 					StartCoroutine (SplatCell (0, cell));
 					// With no delay SplatCell has already removed the tapped cell, so this fires
 					// on the last micro virus, once they have all spawned.
@@ -526,7 +526,7 @@ namespace fenlaro.virusgame.view
 
 				MicroVirus virus = gameObject.AddComponent<MicroVirus> ();
 				virus.id = id;
-				virus.OnFloatDeath += OnMicroViusFloat;
+				virus.OnFloatDeath += OnMicroVirusFloat;
 				items.Add (virus);
 
 				Vector2 random = new Vector2 (UnityEngine.Random.Range (minHorizontalRandomForce, maxHorizontalRandomForce) * randomSign, UnityEngine.Random.Range (minVerticalRandomForce, maxVerticalRandomForce));
@@ -539,9 +539,9 @@ namespace fenlaro.virusgame.view
 			spawningMicroViruses = false;
 		}
 
-		void OnMicroViusFloat (MicroVirus cell)
+		void OnMicroVirusFloat (MicroVirus cell)
 		{
-			cell.OnFloatDeath -= OnMicroViusFloat;
+			cell.OnFloatDeath -= OnMicroVirusFloat;
 			// Every micro virus that floats away or is tapped brings the bonus round closer to its
 			// end. It ends when none are left.
 			items.Remove (cell);

@@ -37,7 +37,7 @@ namespace fenlaro.extensions.social.impl
 									// Detain keeps this command alive past Execute, so the
 									// listeners below can still fire. Cleanup releases it.
 									context.Detain(this);
-									dispatcher.AddEventListener(SocialEvent.Type.ON_AUTHENTICATE_SUCCESS, OnAuthenticateSucces);
+									dispatcher.AddEventListener(SocialEvent.Type.ON_AUTHENTICATE_SUCCESS, OnAuthenticateSuccess);
 									dispatcher.AddEventListener(SocialEvent.Type.ON_AUTHENTICATE_FAIL, Cleanup);	//fail or cancel
 									// Listeners are added before the dispatch, so a reply sent
 									// during the dispatch is not missed.
@@ -60,7 +60,7 @@ namespace fenlaro.extensions.social.impl
 			/// Cleanup runs first, so the listeners are gone and the command released before the
 			/// leaderboard opens.
 			/// </summary>
-			void OnAuthenticateSucces(){
+			void OnAuthenticateSuccess(){
 				Cleanup();
 
 				service.ShowLeaderboard ();
@@ -69,7 +69,7 @@ namespace fenlaro.extensions.social.impl
 
 			void Cleanup ()
 			{
-				dispatcher.RemoveEventListener (SocialEvent.Type.ON_AUTHENTICATE_SUCCESS, OnAuthenticateSucces);	//success
+				dispatcher.RemoveEventListener (SocialEvent.Type.ON_AUTHENTICATE_SUCCESS, OnAuthenticateSuccess);	//success
 				dispatcher.RemoveEventListener (SocialEvent.Type.ON_AUTHENTICATE_FAIL, Cleanup);	//fail or cancel
 				context.Release (this);
 			}
