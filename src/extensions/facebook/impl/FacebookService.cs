@@ -148,12 +148,11 @@ namespace fenlaro.extensions.facebook.impl
 										// posted.
 										if (scoresObjects != null && scoresObjects.Count == 1) {
 												Debug.Log ("if scoresObjects");
-												var honour = scoresObjects [0] as Dictionary<string, object>;
-												var score = honour ["score"].ToString ();
+												var entry = scoresObjects [0] as Dictionary<string, object>;
 												// A missing key or a non-numeric value throws here.
 												// The catch below then leaves submit false, so
 												// nothing is posted.
-												int oldScore = int.Parse (score);
+												int oldScore = int.Parse (entry ["score"].ToString ());
 												Debug.Log ("Old score: " + oldScore);
 
 												// Strictly higher wins: stored 120 and new 150
@@ -219,19 +218,18 @@ namespace fenlaro.extensions.facebook.impl
 								// Each entry needs score plus user.name and user.id. This method
 								// has no catch, so an entry without them throws before any event
 								// is dispatched.
-								foreach (Dictionary<string, object> score  in scoresObjects) {
+								foreach (Dictionary<string, object> entry  in scoresObjects) {
 
-										var user = score ["user"] as Dictionary<string, object>;
-										int s = int.Parse (score ["score"].ToString ());
+										var user = entry ["user"] as Dictionary<string, object>;
+										int score = int.Parse (entry ["score"].ToString ());
 
 										string name = user ["name"].ToString ();
 										string id = user ["id"].ToString ();
-										vos.Add (new FacebookUserScoreVO (s, name, id));
+										vos.Add (new FacebookUserScoreVO (score, name, id));
 
 								}
 
-								var e = new FacebookScoreEvent (FacebookScoreEvent.Type.ON_GET_SCORES_SUCCESS, vos);
-								dispatcher.Dispatch (e);
+								dispatcher.Dispatch (new FacebookScoreEvent (FacebookScoreEvent.Type.ON_GET_SCORES_SUCCESS, vos));
 
 						} else {
 								dispatcher.Dispatch(new FacebookScoreEvent(FacebookScoreEvent.Type.ON_GET_SCORES_FAIL));
