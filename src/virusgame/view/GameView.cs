@@ -77,9 +77,8 @@ namespace fenlaro.virusgame.view
 				if (value > highscore) {
 					if (!beatHighscore && highscore > 0) {
 						beatHighscore = true;
-						(pauseMenu.highscoreText as Graphic).color = Color.green;
+						pauseMenu.highscoreText.color = Color.green;
 						pauseMenu.highscoreText.fontSize = 50;
-						beatHighscore = true;
 						float maxRandom = 1.5f;
 						Instantiate (newHighscorePrefab, new Vector3 (UnityEngine.Random.Range (-maxRandom, maxRandom), UnityEngine.Random.Range (-maxRandom, maxRandom), -maxRandom), Quaternion.identity);
 
@@ -455,8 +454,7 @@ namespace fenlaro.virusgame.view
 				isGameOver = true;
 
 				yield return new WaitForSeconds (initialWait);
-				float time = 1;
-				yield return new WaitForSeconds (time);
+				yield return new WaitForSeconds (1);
 
 				// The state is saved before items are cleared, so a restart can show the continue
 				// menu with the same round settings.
@@ -488,12 +486,10 @@ namespace fenlaro.virusgame.view
 			//Random virus and antibodies setup
 			CellIndexes indexes = GenerateRandomCellIndexes (numberOfViruses, numberOfAntibodies);
 			for (int a = 0; a < indexes.antibodiesIndexes.Length; a++) {
-				int val = indexes.antibodiesIndexes [a];
-				SpawnAntibody (val);
+				SpawnAntibody (indexes.antibodiesIndexes [a]);
 			}
 			for (int a = 0; a < indexes.virusIndexes.Length; a++) {
-				int val = indexes.virusIndexes [a];
-				StartCoroutine (SpawnVirus (val));
+				StartCoroutine (SpawnVirus (indexes.virusIndexes [a]));
 			}
 		}
 
