@@ -39,8 +39,8 @@ namespace fenlaro.virusgame.command {
 
 			string path = ((Pages)pageEvent.pageName).ToString ();
 
-			GameObject loadedPrefab = (GameObject)Resources.Load<GameObject> (path);
-			GameObject inst = loadedPrefab == null ? new GameObject (path + ", not found") : (GameObject)GameObject.Instantiate (loadedPrefab);
+			GameObject loadedPrefab = Resources.Load<GameObject> (path);
+			GameObject inst = loadedPrefab == null ? new GameObject (path + ", not found") : GameObject.Instantiate (loadedPrefab);
 
 			inst.transform.SetParent ((Transform)contextView.view);
 

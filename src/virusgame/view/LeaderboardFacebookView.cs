@@ -58,7 +58,7 @@ namespace fenlaro.virusgame.view
 			
 			foreach(FacebookUserScoreVO score in scores)
 			{
-				GameObject go = (GameObject) GameObject.Instantiate(prefabAndFirstInstance);
+				GameObject go = GameObject.Instantiate(prefabAndFirstInstance);
 				go.transform.SetParent(prefabAndFirstInstance.transform.parent);
 				go.transform.localScale = Vector3.one;
 				

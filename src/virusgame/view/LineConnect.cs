@@ -59,11 +59,11 @@ namespace fenlaro.virusgame.view
 			// Colour must be set before Start to pick the red particles.
 			if(_colour == Color.red)
 			{
-				particlesGO = (GameObject) GameObject.Instantiate(particlesRedPrefab);
+				particlesGO = GameObject.Instantiate(particlesRedPrefab);
 			}
 			else
 			{
-				particlesGO = (GameObject) GameObject.Instantiate(particlesPrefab);
+				particlesGO = GameObject.Instantiate(particlesPrefab);
 			}
 			
 			_particles = particlesGO.GetComponent<ParticleSystem>();
