@@ -15,7 +15,6 @@ namespace fenlaro.virusgame.events {
 		}
 
 		public TimerEvent (TimerEvent.Type type) : base(type) {
-			this.time = time;
 		}
 
 		public float time { get; private set; }
