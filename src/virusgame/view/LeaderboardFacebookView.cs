@@ -95,7 +95,7 @@ namespace fenlaro.virusgame.view
 
 		/// <summary>
 		/// Height is never below the screen height in reference units; a 720x1280 reference on a
-		/// 1080x2160 screen gives ratio 2/1.5 and a minimum near 1707.
+		/// 1080x2160 screen gives ratio 1.6875/1.5 and a minimum of 1440.
 		/// </summary>
 		private void SetBackgroundHeight(float height)
 		{
